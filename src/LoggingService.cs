@@ -9,7 +9,7 @@ namespace LoggingServiceForInstallShield
     {
         public Boolean Test()
         {
-            string kService = "http";
+            string kService = Environment.GetEnvironmentVariable("LOGGING_SERVICE_URL");
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(kService);
             httpRequest.Method = "POST";
             httpRequest.Headers.Add("X-Topic: Obrotro.GoToMeeting.Integrations");
