@@ -30,6 +30,7 @@ namespace LoggingServiceForInstallShield
             // cannot be reached, so this method returns true only after a success reply and
             // otherwise lets the exception reach the caller.
             HttpWebResponse response = (HttpWebResponse)httpRequest.GetResponse();
+            response.Close();
             return true;
         }
     }
