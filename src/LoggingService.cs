@@ -9,8 +9,8 @@ namespace LoggingServiceForInstallShield
     {
         public Boolean Test()
         {
-            string kService = Environment.GetEnvironmentVariable("LOGGING_SERVICE_URL");
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(kService);
+            string serviceUrl = Environment.GetEnvironmentVariable("LOGGING_SERVICE_URL");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(serviceUrl);
             httpRequest.Method = "POST";
             httpRequest.Headers.Add("X-Topic: Obrotro.GoToMeeting.Integrations");
             httpRequest.Accept = "*/*";
